@@ -1,0 +1,10 @@
+namespace ScanTrustServiceGui.CommonDataTypes
+{
+    /// <summary>
+    /// The sheets the service library asks the user to insert, by number.
+    /// </summary>
+    public enum SheetType
+    {
+        Calibration = 1
+    }
+}
