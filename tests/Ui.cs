@@ -10,8 +10,8 @@ using System.Windows.Forms;
 namespace Tests
 {
     /// <summary>
-    /// Drives Windows Forms from a test: pumps events, and answers each message box that opens
-    /// with Answer, recording its text (the form's string fields, joined) in Messages.
+    /// Drives Windows Forms from a test: pumps events, and answers each modal dialog or message box
+    /// that opens with Answer, recording its type and text (its string fields, joined) in Messages.
     /// </summary>
     public sealed class Ui : IDisposable
     {
@@ -23,9 +23,9 @@ namespace Tests
         {
             timer.Tick += delegate
             {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox") && f.Visible).ToList())
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                 {
-                    Messages.Add(string.Join("|", box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                    Messages.Add(box.GetType().Name + ": " + string.Join("|", box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
                         .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box))));
                     box.DialogResult = Answer;
                 }
