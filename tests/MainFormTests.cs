@@ -192,6 +192,19 @@ namespace Tests
             Assert.True(Ui.PumpUntil(Ready));
             Assert.False(Get<ToolStripProgressBar>("toolStripProgressBar").Visible);
             Assert.Empty(ui.Messages);
+
+            // An OEM value that can't be read makes the test call throw: its message ends the test.
+            RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).CreateSubKey(@"Software\Galretia\Ws\ProductInfo").Dispose();
+            try
+            {
+                Run("Motor check");
+                Assert.True(Ui.PumpUntil(Ready));
+                Assert.Single(ui.Messages);
+            }
+            finally
+            {
+                RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).DeleteSubKeyTree(@"Software\Galretia");
+            }
         }
 
         [Fact]
@@ -244,6 +257,14 @@ namespace Tests
         {
             using (var output = new NativeOutput())
             {
+                form = new MainForm(5, "scanREWORK", "service");
+                form.Show();
+                var logs = Get<ToolStripButton>("toolStripButton1");
+                Assert.True(Ui.PumpUntil(() => logs.Enabled));
+                logs.PerformClick();
+                form.Close();
+                Assert.DoesNotContain("OpenLogFolder", output.Text);
+
                 Open(-1, "scanREWORK");
                 Run("Lamp check");
                 Assert.True(Ui.PumpUntil(Ready));

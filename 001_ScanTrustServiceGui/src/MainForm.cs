@@ -277,8 +277,15 @@ namespace ScanTrustServiceGui
 
             // Runs on the UI thread after OpenLibrary has returned, so the callbacks are
             // registered only once the library is open and before the scanner list is fetched.
+            // If OpenLibrary threw, only its message is shown.
             start.RunWorkerCompleted += delegate (object _, RunWorkerCompletedEventArgs e)
             {
+                if (e.Error != null)
+                {
+                    MessageBox.Show(e.Error.Message);
+                    return;
+                }
+
                 errorOccurredHandler = new ScanTrustServices.ErrorOccurredHandler(OnErrorOccurred);
                 ScanTrustServices.SetCallbackErrorOccurred(errorOccurredHandler);
 
@@ -412,8 +419,8 @@ namespace ScanTrustServiceGui
 
         private void UpdateTabControl(string xml)
         {
-            // The old tabs are removed even if parsing fails. On failure only the message is
-            // shown, and ControlState stays Updating.
+            // The old tabs are removed even if parsing fails. On failure the message is shown,
+            // and the controls are ready again with no tabs.
             tabControl.Controls.Clear();
             try
             {
@@ -423,6 +430,7 @@ namespace ScanTrustServiceGui
             catch (System.Exception exception)
             {
                 MessageBox.Show(exception.Message);
+                ControlState = eControlState.Ready;
             }
         }
 
@@ -463,11 +471,17 @@ namespace ScanTrustServiceGui
         }
 
         /// <summary>
-        /// Called by the layout parser when a test is started. There is no completion handler: the
-        /// UI treats the test as finished only when OnProgress receives 0.
+        /// Called by the layout parser when a test is started. The UI treats the test as finished
+        /// when OnProgress receives 0, or when the call throws, which sends no 0.
         /// </summary>
         private void StartTest(int id, string name, bool async)
         {
+            // A refresh that loses the chosen scanner leaves its tabs: they start nothing.
+            if (comboBoxScanner.SelectedValue is int == false)
+            {
+                return;
+            }
+
             ControlState = eControlState.RunningTest;
             ProgressState = async ? eProgressState.Async : eProgressState.Sync;
             SetProgressText(name);
@@ -479,6 +493,15 @@ namespace ScanTrustServiceGui
             run.DoWork += delegate (object _, DoWorkEventArgs e)
             {
                 ScanTrustServices.RunTest(scanner, GetOEM(), id);
+            };
+
+            run.RunWorkerCompleted += delegate (object _, RunWorkerCompletedEventArgs e)
+            {
+                if (e.Error != null)
+                {
+                    MessageBox.Show(e.Error.Message);
+                    OnTestDone();
+                }
             };
 
             run.RunWorkerAsync();
@@ -598,6 +621,12 @@ namespace ScanTrustServiceGui
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
+            // No scanner selected opens no folder.
+            if (comboBoxScanner.SelectedValue is int == false)
+            {
+                return;
+            }
+
             // The id is read on the UI thread before the worker starts.
             int scanner = (int)comboBoxScanner.SelectedValue;
             var logfolder = new BackgroundWorker();

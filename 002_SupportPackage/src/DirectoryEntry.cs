@@ -18,7 +18,7 @@ namespace SupportPackage
         {
             get
             {
-                return Environment.ExpandEnvironmentVariables(InputDirectory);
+                return InputDirectory == null ? null : Environment.ExpandEnvironmentVariables(InputDirectory);
             }
         }
 

@@ -17,7 +17,7 @@ namespace SupportPackage
         {
             get
             {
-                return Environment.ExpandEnvironmentVariables(InputFile);
+                return InputFile == null ? null : Environment.ExpandEnvironmentVariables(InputFile);
             }
         }
 
