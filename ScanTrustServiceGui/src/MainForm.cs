@@ -55,10 +55,10 @@ namespace ScanTrustServiceGui
         private eControlState controlState;
 
         /// <summary>
-        /// hs is a scanner id. Values above zero preselect that scanner and hide the scanner combo
-        /// box. Program passes -1 when no id is given.
+        /// A scannerId above zero preselects that scanner and hides the scanner combo box. Program
+        /// passes -1 when no id is given.
         /// </summary>
-        public MainForm(int hs, string processName, string passWord)
+        public MainForm(int scannerId, string processName, string passWord)
         {
             this.processName = processName;
             this.passWord = passWord;
@@ -85,9 +85,9 @@ namespace ScanTrustServiceGui
                 }
             }
 
-            if(hs > 0)
+            if(scannerId > 0)
             {
-                parserScanners.CurrentScanner = new Scanner { Id = hs };
+                parserScanners.CurrentScanner = new Scanner { Id = scannerId };
             }
 
             InitializeComponent();

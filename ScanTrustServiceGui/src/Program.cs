@@ -22,14 +22,14 @@ namespace ScanTrustServiceGui
                 }
             }
 
-            int handle = -1;
+            int scannerId = -1;
             string psw = "";
 
             // args[1] is the scanner id and must parse as an int; -1 means none. args[2] may carry
             // -PSW:, so "-PSW:abc" gives "abc".
             if (args.Length > 1)
             {
-                handle = Int32.Parse(args[1]);
+                scannerId = Int32.Parse(args[1]);
                 if ((args.Length > 2) && (args[2].StartsWith("-PSW:", StringComparison.OrdinalIgnoreCase)))
                 {
                     psw = args[2].Substring(5);
@@ -38,7 +38,7 @@ namespace ScanTrustServiceGui
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm(handle, processName, psw));
+            Application.Run(new MainForm(scannerId, processName, psw));
         }
     }
 }
