@@ -92,7 +92,7 @@ namespace Tests
             Open(-1);
 
             Assert.Matches(new Regex(@"^Service \(\d+\.\d+\.\d+\)$"), form.Text);
-            Assert.False(Get<ToolStripButton>("toolStripButton1").Visible);
+            Assert.False(Get<ToolStripButton>("toolStripButtonLogs").Visible);
         }
 
         [Fact]
@@ -104,7 +104,7 @@ namespace Tests
 
                 Assert.Contains("FactoryAddOn: InstallFactoryAddOn", output.Text);
                 Assert.StartsWith("scanREWORK (", form.Text);
-                Assert.True(Get<ToolStripButton>("toolStripButton1").Visible);
+                Assert.True(Get<ToolStripButton>("toolStripButtonLogs").Visible);
             }
         }
 
@@ -160,7 +160,7 @@ namespace Tests
             Open(2);
 
             Assert.False(Get<ComboBox>("comboBoxScanner").Visible);
-            Assert.Equal("Scanner 2", Get<Label>("label2").Text);
+            Assert.Equal("Scanner 2", Get<Label>("labelScannerName").Text);
             Assert.NotNull(TestButton("Stitching check"));
         }
 
@@ -259,7 +259,7 @@ namespace Tests
             {
                 form = new MainForm(5, "scanREWORK", "service");
                 form.Show();
-                var logs = Get<ToolStripButton>("toolStripButton1");
+                var logs = Get<ToolStripButton>("toolStripButtonLogs");
                 Assert.True(Ui.PumpUntil(() => logs.Enabled));
                 logs.PerformClick();
                 form.Close();
@@ -269,7 +269,7 @@ namespace Tests
                 Run("Lamp check");
                 Assert.True(Ui.PumpUntil(Ready));
 
-                Get<ToolStripButton>("toolStripButton1").PerformClick();
+                Get<ToolStripButton>("toolStripButtonLogs").PerformClick();
                 Assert.True(Ui.PumpUntil(() => output.Text.Contains("OpenLogFolder")));
 
                 var folder = Path.GetDirectoryName(LogFile(1));

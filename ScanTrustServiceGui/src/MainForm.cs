@@ -170,8 +170,8 @@ namespace ScanTrustServiceGui
                         tabControl.Enabled = false;
                         tabControl.Visible = false;
                         //rework
-                        toolStripButton1.Enabled = false;
-                        toolStripButton1.Visible = bShowLogsButton;
+                        toolStripButtonLogs.Enabled = false;
+                        toolStripButtonLogs.Visible = bShowLogsButton;
                         break;
                     case eControlState.RunningTest:
                         comboBoxScanner.Enabled = false;
@@ -179,8 +179,8 @@ namespace ScanTrustServiceGui
                         tabControl.Enabled = false;
                         tabControl.Visible = true;
                         //rework
-                        toolStripButton1.Enabled = false;
-                        toolStripButton1.Visible = bShowLogsButton;
+                        toolStripButtonLogs.Enabled = false;
+                        toolStripButtonLogs.Visible = bShowLogsButton;
                         break;
                     case eControlState.Ready:
                         comboBoxScanner.Enabled = true;
@@ -188,8 +188,8 @@ namespace ScanTrustServiceGui
                         tabControl.Enabled = true;
                         tabControl.Visible = true;
                         //rework
-                        toolStripButton1.Enabled = true;
-                        toolStripButton1.Visible = bShowLogsButton;
+                        toolStripButtonLogs.Enabled = true;
+                        toolStripButtonLogs.Visible = bShowLogsButton;
                         break;
                 }
             }
@@ -213,7 +213,7 @@ namespace ScanTrustServiceGui
             parserLayout.TabControl = tabControl;
             parserLayout.ToolTip = toolTip;
             parserScanners.ComboBox = comboBoxScanner;
-            parserScanners.Label = label2;
+            parserScanners.Label = labelScannerName;
 
             SetProgramTitle();
 
@@ -254,19 +254,19 @@ namespace ScanTrustServiceGui
             // Other applications are paused before the library is opened; OnClosing resumes them.
             BroadcastToApplications(WM_SUSPEND, 0, 0);
 
-            // A scanner given on the command line is shown in label2 instead of the selector.
+            // A scanner given on the command line is shown in labelScannerName, not the selector.
             if (parserScanners.CurrentScanner != null)
             {
                 comboBoxScanner.Visible = false;
-                label1.Visible = false;
+                labelScanner.Visible = false;
                 buttonRefreshScanners.Visible = false;
-                label2.Visible = true;
+                labelScannerName.Visible = true;
             }
             else
             {
                 comboBoxScanner.Visible = true;
-                label2.Visible = false;
-                label1.Text = "Scanner: ";
+                labelScannerName.Visible = false;
+                labelScanner.Text = "Scanner: ";
             }
 
             var start = new BackgroundWorker();
@@ -367,13 +367,13 @@ namespace ScanTrustServiceGui
             const int BSF_FORCEIFHUNG = 0x00000020;
             const int BSM_APPLICATIONS = 0x00000008;
 
-            uint fkMsg = User32.RegisterWindowMessage(guid);
+            uint message = User32.RegisterWindowMessage(guid);
             int destinations = BSM_APPLICATIONS;
 
             return User32.BroadcastSystemMessage(
                 BSF_QUERY | BSF_IGNORECURRENTTASK | BSF_FORCEIFHUNG,
                 ref destinations,
-                fkMsg,
+                message,
                 wParam,
                 lParam
                 );
@@ -619,7 +619,7 @@ namespace ScanTrustServiceGui
             return (result == DialogResult.OK);
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void toolStripButtonLogs_Click(object sender, EventArgs e)
         {
             // No scanner selected opens no folder.
             if (comboBoxScanner.SelectedValue is int == false)
@@ -677,17 +677,17 @@ namespace ScanTrustServiceGui
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.tableLayoutPanelScanners = new System.Windows.Forms.TableLayoutPanel();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelScanner = new System.Windows.Forms.Label();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.comboBoxScanner = new System.Windows.Forms.ComboBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelScannerName = new System.Windows.Forms.Label();
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.toolStripProgressBar = new System.Windows.Forms.ToolStripProgressBar();
             this.toolStripLabel = new System.Windows.Forms.ToolStripLabel();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.buttonRefreshScanners = new System.Windows.Forms.Button();
             this.toolStripButtonCancel = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonLogs = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonClose = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonReleaseNote = new System.Windows.Forms.ToolStripButton();
             this.tableLayoutPanelScanners.SuspendLayout();
@@ -705,11 +705,11 @@ namespace ScanTrustServiceGui
             this.tableLayoutPanelScanners.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanelScanners.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanelScanners.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tableLayoutPanelScanners.Controls.Add(this.label1, 0, 0);
+            this.tableLayoutPanelScanners.Controls.Add(this.labelScanner, 0, 0);
             this.tableLayoutPanelScanners.Controls.Add(this.tabControl, 0, 2);
             this.tableLayoutPanelScanners.Controls.Add(this.comboBoxScanner, 1, 0);
             this.tableLayoutPanelScanners.Controls.Add(this.buttonRefreshScanners, 2, 0);
-            this.tableLayoutPanelScanners.Controls.Add(this.label2, 0, 1);
+            this.tableLayoutPanelScanners.Controls.Add(this.labelScannerName, 0, 1);
             this.tableLayoutPanelScanners.Location = new System.Drawing.Point(12, 12);
             this.tableLayoutPanelScanners.Name = "tableLayoutPanelScanners";
             this.tableLayoutPanelScanners.RowCount = 3;
@@ -719,14 +719,14 @@ namespace ScanTrustServiceGui
             this.tableLayoutPanelScanners.Size = new System.Drawing.Size(561, 512);
             this.tableLayoutPanelScanners.TabIndex = 0;
             // 
-            // label1
+            // labelScanner
             // 
-            this.label1.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(3, 12);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(0, 13);
-            this.label1.TabIndex = 0;
+            this.labelScanner.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.labelScanner.AutoSize = true;
+            this.labelScanner.Location = new System.Drawing.Point(3, 12);
+            this.labelScanner.Name = "labelScanner";
+            this.labelScanner.Size = new System.Drawing.Size(0, 13);
+            this.labelScanner.TabIndex = 0;
             // 
             // tabControl
             // 
@@ -756,16 +756,16 @@ namespace ScanTrustServiceGui
             this.comboBoxScanner.Visible = false;
             this.comboBoxScanner.SelectedIndexChanged += new System.EventHandler(this.comboBoxScanner_SelectedIndexChanged);
             // 
-            // label2
+            // labelScannerName
             // 
-            this.label2.AutoSize = true;
-            this.tableLayoutPanelScanners.SetColumnSpan(this.label2, 3);
-            this.label2.Location = new System.Drawing.Point(3, 44);
-            this.label2.Margin = new System.Windows.Forms.Padding(3, 6, 3, 6);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(0, 13);
-            this.label2.TabIndex = 3;
-            this.label2.Visible = false;
+            this.labelScannerName.AutoSize = true;
+            this.tableLayoutPanelScanners.SetColumnSpan(this.labelScannerName, 3);
+            this.labelScannerName.Location = new System.Drawing.Point(3, 44);
+            this.labelScannerName.Margin = new System.Windows.Forms.Padding(3, 6, 3, 6);
+            this.labelScannerName.Name = "labelScannerName";
+            this.labelScannerName.Size = new System.Drawing.Size(0, 13);
+            this.labelScannerName.TabIndex = 3;
+            this.labelScannerName.Visible = false;
             // 
             // toolStrip
             // 
@@ -775,7 +775,7 @@ namespace ScanTrustServiceGui
             this.toolStripButtonCancel,
             this.toolStripProgressBar,
             this.toolStripLabel,
-            this.toolStripButton1,
+            this.toolStripButtonLogs,
             this.toolStripButtonClose,
             this.toolStripButtonReleaseNote});
             this.toolStrip.Location = new System.Drawing.Point(0, 522);
@@ -819,16 +819,16 @@ namespace ScanTrustServiceGui
             this.toolStripButtonCancel.Text = "Cancel";
             this.toolStripButtonCancel.Click += new System.EventHandler(this.toolStripButtonCancel_Click);
             // 
-            // toolStripButton1
+            // toolStripButtonLogs
             // 
-            this.toolStripButton1.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.toolStripButton1.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton1.Image")));
-            this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Size = new System.Drawing.Size(36, 37);
-            this.toolStripButton1.Text = "Logs";
-            this.toolStripButton1.Visible = false;
-            this.toolStripButton1.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.toolStripButtonLogs.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButtonLogs.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButtonLogs.Image")));
+            this.toolStripButtonLogs.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.toolStripButtonLogs.Name = "toolStripButtonLogs";
+            this.toolStripButtonLogs.Size = new System.Drawing.Size(36, 37);
+            this.toolStripButtonLogs.Text = "Logs";
+            this.toolStripButtonLogs.Visible = false;
+            this.toolStripButtonLogs.Click += new System.EventHandler(this.toolStripButtonLogs_Click);
             // 
             // toolStripButtonClose
             // 
@@ -881,7 +881,7 @@ namespace ScanTrustServiceGui
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelScanners;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelScanner;
         private System.Windows.Forms.ComboBox comboBoxScanner;
         private System.Windows.Forms.Button buttonRefreshScanners;
         private System.Windows.Forms.TabControl tabControl;
@@ -890,8 +890,8 @@ namespace ScanTrustServiceGui
         private System.Windows.Forms.ToolStripButton toolStripButtonCancel;
         private System.Windows.Forms.ToolStripLabel toolStripLabel;
         private System.Windows.Forms.ToolTip toolTip;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.ToolStripButton toolStripButton1;
+        private System.Windows.Forms.Label labelScannerName;
+        private System.Windows.Forms.ToolStripButton toolStripButtonLogs;
         private System.Windows.Forms.ToolStripButton toolStripButtonReleaseNote;
         private System.Windows.Forms.ToolStripButton toolStripButtonClose;
     }
