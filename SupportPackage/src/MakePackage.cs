@@ -161,14 +161,14 @@ namespace SupportPackage
             StringBuilder sb,
             string header)
         {
-            const int sbLength = 80;
+            const int lineWidth = 80;
             // The 2 accounts for the spaces on either side of the header; if it is longer than 78
             // characters the count goes negative, no padding is added and the middle line runs
             // past 80.
-            var remainingSpace = sbLength - header.Length - 2;
+            var remainingSpace = lineWidth - header.Length - 2;
 
             var s = new StringBuilder();
-            for (var i = 0; i < sbLength; i++)
+            for (var i = 0; i < lineWidth; i++)
             {
                 s.Append('-');
             }
@@ -188,7 +188,7 @@ namespace SupportPackage
             }
             s.AppendLine();
 
-            for (var i = 0; i < sbLength; i++)
+            for (var i = 0; i < lineWidth; i++)
             {
                 s.Append('-');
             }
